@@ -10,10 +10,10 @@ namespace INNBarnLauncher
     {
         /// <summary>
         /// CodeBase is a file URI, so AbsolutePath keeps URI escaping such as %20 for spaces; the
-        /// next line turns those back into spaces.
+        /// next line turns the whole path back.
         /// </summary>
         static string assembPath = new Uri(Assembly.GetExecutingAssembly().CodeBase).AbsolutePath;
-        static string gamePath = Path.GetDirectoryName(assembPath).Replace("%20", " ");
+        static string gamePath = Uri.UnescapeDataString(Path.GetDirectoryName(assembPath));
         static string innProxyPath = Path.GetFullPath(Path.Combine(Application.StartupPath, "InnProxy.exe"));
         static string innLauncherPath = Path.GetFullPath(Path.Combine(Application.StartupPath, "INN\\\\INN.EXE"));
         static void Main(string[] args)
@@ -33,11 +33,10 @@ namespace INNBarnLauncher
                 }
                 catch (System.ComponentModel.Win32Exception ex)
                 {
-                    // This log goes to the working directory, which may differ from the game
-                    // folder used below.
-                    using (StreamWriter sw = new StreamWriter(Environment.CurrentDirectory + "\\error.log", true))
+                    using (StreamWriter sw = new StreamWriter(gamePath + "\\error.log", true))
                     {
                         sw.WriteLine("Error: " + DateTime.Now.ToString("MM/dd/yyyy, h:mm:ss tt") + " " + ex.Message);
+                        return;
                     }
                 }
             }
@@ -46,7 +45,6 @@ namespace INNBarnLauncher
                 MessageBox.Show("InnProxy.exe not found. Please reinstall.");
                 return;
             }
-            // This is reached even if starting the proxy threw a Win32Exception.
             if (File.Exists(innLauncherPath))
             {
                 try

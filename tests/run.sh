@@ -14,5 +14,7 @@ check() { if [ $? = 0 ]; then pass=$((pass+1)); else fail=$((fail+1)); echo "FAI
 run :; has 'InnProxy started' && has 'INN started'; check launch
 run 'rm InnProxy.exe' box; has BOX && ! has 'INN started'; check 'proxy missing'
 run 'rm INN/INN.EXE' box; has 'InnProxy started' && has BOX; check 'game missing'
+run 'chmod -x InnProxy.exe'; grep -qs '^Error: ' "$g/error.log" && ! has 'INN started'; check 'proxy fails'
+run 'chmod -x INN/INN.EXE'; [ -s "$g/error.log" ] && ! has Exception; check 'game fails'
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
