@@ -12,7 +12,7 @@ namespace INNBarnLauncher
         /// CodeBase is a file URI, so AbsolutePath keeps URI escaping such as %20 for spaces; the
         /// next line turns the whole path back.
         /// </summary>
-        static string assembPath = new Uri(Assembly.GetExecutingAssembly().CodeBase).AbsolutePath;
+        static string assembPath = new Uri(Assembly.GetExecutingAssembly().EscapedCodeBase).AbsolutePath;
         static string gamePath = Uri.UnescapeDataString(Path.GetDirectoryName(assembPath));
         static string innProxyPath = Path.GetFullPath(Path.Combine(Application.StartupPath, "InnProxy.exe"));
         static string innLauncherPath = Path.GetFullPath(Path.Combine(Application.StartupPath, "INN\\\\INN.EXE"));

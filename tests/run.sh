@@ -4,7 +4,7 @@ cd "$(dirname "$0")/.." && dotnet build -v q >/dev/null || exit 1
 pass=0 fail=0
 run() # run SETUP [box]: lays out the game folder, runs SETUP in it, starts the launcher
 {
-    g=$(mktemp -d)/"INN Bärn"; mkdir "$g"; cp -r bin/Debug/net48/. stubs/. "$g"; (cd "$g" && eval "$1")
+    g=$(mktemp -d)/"INN Bärn #1"; mkdir "$g"; cp -r bin/Debug/net48/. stubs/. "$g"; (cd "$g" && eval "$1")
     out=$(cd "$g/.." && MONO_IOMAP=all timeout 60 xvfb-run -a bash -c 'mono "$0/INNBarnLauncher.exe" &
         [ -z "$1" ] || { timeout 20 xdotool search --sync --name "^OK$" >/dev/null && xdotool key Return && echo BOX; }
         wait $!' "$g" "$2" 2>&1)
