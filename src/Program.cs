@@ -51,11 +51,11 @@ namespace INNBarnLauncher
                 {
                     Process.Start(innLauncherPath);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    using (StreamWriter sw2 = new StreamWriter(gamePath + "\\error.log", true))
+                    using (StreamWriter sw = new StreamWriter(gamePath + "\\error.log", true))
                     {
-                        sw2.WriteLine(ex2.Message);
+                        sw.WriteLine(ex.Message);
                         return;
                     }
                 }
